@@ -19,7 +19,8 @@ public class Double_Cast : MonoBehaviour
         // The boss is found by exact object name, and Find returns null if no object has that
         // name.
         Enemy_Sickle = GameObject.Find("白发镰刀怪");
-        if (Enemy_Sickle.transform.localRotation.y == -1)
+        // A boss turned 180 degrees about y to face left has a localRotation.y of 1.
+        if (Enemy_Sickle.transform.localRotation.y == 1)
         {
             Speed = 4;
             // The sprite is turned to face its leftward travel.
