@@ -122,6 +122,8 @@ public static class Commands
     {
         switch (value)
         {
+            case UnityEngine.Rendering.Universal.Vignette vignette:
+                return $"Vignette(intensity {Text(vignette.intensity.value)})";
             case UnityEngine.Object o:
                 return o ? o.name : "null";
             case string s:

@@ -166,6 +166,7 @@ public static class Scene
         pool.Sickle = Prefab("SickleClone");
         pool.Sickle.tag = "Enemy";
         pool.Sickle.layer = EnemyLayer;
+        pool.Sickle.AddComponent<SpriteRenderer>();
         Box(pool.Sickle, 1, 1.5f, true);
         Enemy_Sickle_prefab clone = pool.Sickle.AddComponent<Enemy_Sickle_prefab>();
         clone.activeTime = 2;
@@ -174,6 +175,7 @@ public static class Scene
         clone.health = 0.3f;
         clone.enemy_bar = enemyBar;
         pool.Shadow = Prefab("RollShadow");
+        pool.Shadow.AddComponent<SpriteRenderer>();
         RollShadow_Prefab shadow = pool.Shadow.AddComponent<RollShadow_Prefab>();
         shadow.activeTime = 0.2f;
         shadow.alphaSet = 1;
@@ -258,6 +260,7 @@ public static class Scene
         // The devil enemy.
         GameObject devil = Make("Devil", 60, -1, tag: "Enemy", layer: EnemyLayer);
         Animator devilAnim = devil.AddComponent<Animator>();
+        State(devilAnim, "idle", 1);
         State(devilAnim, "attack", 1, new Animation_Devil_Enemy());
         devil.AddComponent<FSM>().parameter = new Parameter { animator = devilAnim, health = 1 };
 

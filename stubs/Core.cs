@@ -254,7 +254,13 @@ namespace UnityEngine
             }
             try
             {
-                method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
+                ParameterInfo[] parameters = method.GetParameters();
+                // A value the host gives as text is read as the parameter's type.
+                if (value is string text && parameters.Length == 1 && parameters[0].ParameterType != typeof(string))
+                {
+                    value = Convert.ChangeType(text, parameters[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
+                }
+                method.Invoke(this, parameters.Length == 0 ? null : new[] { value });
             }
             catch (TargetInvocationException e)
             {
