@@ -64,6 +64,8 @@ namespace UnityEngine
             entered = false;
         }
 
+        public T GetBehaviour<T>() where T : StateMachineBehaviour => states.SelectMany(s => s.behaviours).OfType<T>().FirstOrDefault();
+
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object value) && (bool)value;
         public void SetFloat(string name, float value) => parameters[name] = value;
