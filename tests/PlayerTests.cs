@@ -184,9 +184,10 @@ public class PlayerTests : GameTest
     [Fact]
     public void DamageRules()
     {
-        Do("frames 2", "send Player GetHit 0");
+        Do("frames 2", "send Player GetHit 0", "send Clound GetHit 0");
         Assert.False(Set("Player", "ishurt"));
         Assert.Equal(1, Get<Image>("HP").fillAmount);
+        Assert.False(Set("Clound", "hurt1") || Set("Clound", "hurt2"));
 
         // Just above 0.1 lives; below it dies.
         Player.health = 0.3f;
