@@ -54,9 +54,8 @@ public static class Scene
         Joystick joystick = Make("Joystick", 150, 150).AddComponent<Joystick>();
         joystick.radius = 50;
         GameObject deadUI = Make("DeadUI", 0, 0, active: false);
-        Text deadText = Make("DeadText", 0, 0, deadUI.transform).AddComponent<Text>();
         GameObject adButton = Make("ADButton", 0, 0, active: false);
-        adButton.AddComponent<AdLoad>().hadDeadint = deadText;
+        adButton.AddComponent<AdLoad>().hadDeadint = Make("DeadText", 0, 0, adButton.transform).AddComponent<Text>();
         UI_manage ui = Make("UI_manage", 0, 0).AddComponent<UI_manage>();
         ui.HP = Make("HP", 0, 0, ui.transform).AddComponent<Image>();
         ui.HP_BK = Make("HP_BK", 0, 0, ui.transform).AddComponent<Image>();

@@ -30,8 +30,7 @@ namespace UnityEngine
         // The object goes at the end of the frame.
         public static void Destroy(Object obj)
         {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null && !go.pendingDestroy)
+            if (obj is GameObject go && !go.pendingDestroy)
             {
                 go.pendingDestroy = true;
                 Engine.destroying.Add(go);
