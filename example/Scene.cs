@@ -55,7 +55,7 @@ public static class Scene
         joystick.radius = 50;
         GameObject deadUI = Make("DeadUI", 0, 0, active: false);
         GameObject adButton = Make("ADButton", 0, 0, active: false);
-        adButton.AddComponent<AdLoad>().hadDeadint = Make("DeadText", 0, 0, adButton.transform).AddComponent<Text>();
+        (adButton.AddComponent<AdLoad>().hadDeadint = Make("DeadText", 0, 0, adButton.transform).AddComponent<Text>()).text = "你已经死亡了1次,点击右上角返回主界面，或者看广告";
         UI_manage ui = Make("UI_manage", 0, 0).AddComponent<UI_manage>();
         ui.HP = Make("HP", 0, 0, ui.transform).AddComponent<Image>();
         ui.HP_BK = Make("HP_BK", 0, 0, ui.transform).AddComponent<Image>();
@@ -224,7 +224,7 @@ public static class Scene
         cast.groundCheck = cast.transform;
         cast.groundCheckRadius = 0.2f;
         cast.GroundLayerMask = ground | 1 << PlayerLayer;
-        sickle.SkillVFX_Prefab = Make("SkillVFX", -18, -0.5f, active: false);
+        sickle.SkillVFX_Prefab = Make("SkillVFX", -18, -0.5f, boss.transform, active: false);
         State(sickle.SkillVFX_Prefab.AddComponent<Animator>(), "flash", 0.5f);
         sickle.OutLineMat = new Material { name = "OutLine" };
         sickle.Protal = Make("Portal", -30, -1).AddComponent<Animator>();

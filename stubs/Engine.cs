@@ -136,14 +136,17 @@ namespace UnityEngine
             Contact(a, b, "Exit");
         }
 
-        private static void Contact(GameObject a, GameObject b, string phase)
+        // A contact begins or stays only between switched-on colliders of active objects whose pair
+        // is not ignored; an object switched off ends its contacts (ending true).
+        private static void Contact(GameObject a, GameObject b, string phase, bool ending = false)
         {
-            if (!a.activeInHierarchy || !b.activeInHierarchy)
+            Collider2D colliderA = a.GetComponent<Collider2D>();
+            Collider2D colliderB = b.GetComponent<Collider2D>();
+            if (!ending && (!a.activeInHierarchy || !b.activeInHierarchy || phase != "Exit"
+                && (!colliderA.enabled || !colliderB.enabled || Physics2D.GetIgnoreCollision(colliderA, colliderB))))
             {
                 return;
             }
-            Collider2D colliderA = a.GetComponent<Collider2D>();
-            Collider2D colliderB = b.GetComponent<Collider2D>();
             if (colliderA.isTrigger || colliderB.isTrigger)
             {
                 Send(a, "OnTrigger" + phase + "2D", colliderB);
@@ -195,6 +198,11 @@ namespace UnityEngine
         {
             List<GameObject> tree = Tree(go);
             coroutines.RemoveAll(c => tree.Contains(c.owner.gameObject));
+            foreach ((GameObject a, GameObject b) in contacts.FindAll(p => tree.Contains(p.a) || tree.Contains(p.b)))
+            {
+                contacts.Remove((a, b));
+                Contact(a, b, "Exit", true);
+            }
         }
 
         private static void DestroyNow(GameObject go)

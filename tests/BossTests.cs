@@ -176,6 +176,9 @@ public class BossTests : GameTest
         Prefab_Pool.instance.GetFormPool_Sickle(Boss.transform.position, false);
         Do("frames 1");
         Assert.True(clone.activeSelf);
+        // An afterimage's collider is off: a swing through it takes nothing.
+        Do("play Player attack-sword-1", "active Hitbox 1", "touch Hitbox SickleClone(Clone)");
+        Assert.Equal(0.3f, clone.GetComponent<Enemy_Sickle_prefab>().health);
         Do("play 白发镰刀怪 idle", "frames 1");
         Assert.False(clone.activeSelf);
     }

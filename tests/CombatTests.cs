@@ -3,10 +3,10 @@ using Xunit;
 
 public class CombatTests : GameTest
 {
-    // The weapon's hitbox is switched on for the swing and touches the boss.
+    // The weapon's hitbox is switched on for the swing, touches the boss and is switched off on it.
     private void Swing(string hitbox = "Hitbox")
     {
-        Do($"active {hitbox} 1", $"touch {hitbox} 白发镰刀怪", $"part {hitbox} 白发镰刀怪", $"active {hitbox} 0");
+        Do($"active {hitbox} 1", $"touch {hitbox} 白发镰刀怪", $"active {hitbox} 0");
     }
 
     [Fact]
@@ -40,6 +40,10 @@ public class CombatTests : GameTest
 
         Do("send SwordFX3(Clone) Destroythis");
         Assert.False(Scene.Get("SwordFX3(Clone)").activeSelf);
+
+        // Switching the hitbox off on the boss ended the contact, so a swing at nothing misses.
+        Do("play Player attack_sword_2", "active Hitbox 1");
+        Assert.Contains("sound: SW5", Output);
     }
 
     [Fact]
