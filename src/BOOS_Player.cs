@@ -40,6 +40,11 @@ public class BOOS_Player : MonoBehaviour, IDamageable
 
     public void GetHit(float damage)
     {
+        // A dead boss takes no more hits while its death clip plays.
+        if (health <= 0)
+        {
+            return;
+        }
         health -= damage;
         if (enemy_bar.activeSelf == false)
         {

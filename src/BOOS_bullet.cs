@@ -37,6 +37,7 @@ public class BOOS_bullet : MonoBehaviour
         if (Physics2D.OverlapCircle(groundCheck.position, groundCheckRadius, GroundLayerMask) != null)
         {
             Debug.Log("击中");
+            time = 3;
             Prefab_Pool.instance.ReturnPool_Player_shoot(gameObject);
         }
     }

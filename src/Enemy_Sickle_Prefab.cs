@@ -26,14 +26,19 @@ public class Enemy_Sickle_prefab : MonoBehaviour, IDamageable
 
     private Animator anim;
 
-    // Start is called before the first frame update
-    void Start()
+    // The health the clone is made with, which each reuse from the pool starts from again.
+    private float healthSet;
+
+    private void Awake()
     {
-        StartCoroutine(ShadowTimerStart());
+        healthSet = health;
     }
 
     private void OnEnable()
     {
+        // Runs at each reuse: deactivation stopped the fade, and a killed clone's health is 0.
+        health = healthSet;
+        StartCoroutine(ShadowTimerStart());
         SR = GetComponent<SpriteRenderer>();
         // Finds the boss by its scene object name, so renaming that object breaks every clone.
         Sickle = GameObject.Find("白发镰刀怪");

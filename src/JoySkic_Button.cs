@@ -101,6 +101,8 @@ public class JoySkic_Button : MonoBehaviour,IPointerDownHandler,IPointerUpHandle
             if(!isClound)
             { 
                 player.JumpHasInput = false;
+                // A press that no platform took ends with the touch.
+                isFallPlatform = false;
                 if (player.JumpCount != -1)
                 {
                     // Letting go early scales vertical speed by JumpHigh. With 0.5, rising at 10

@@ -39,7 +39,8 @@ public class RollShadow_Prefab : MonoBehaviour
     private void Update()
     {
         alpha *= alphaMultiplier;
-        color = new Color(25, 44, 13, 255);
+        color = new Color(25 / 255f, 44 / 255f, 13 / 255f, alpha);
+        SR.color = color;
 
         // Each afterimage lives activeTime seconds from when it was enabled.
         if (Time.time >= timeActivated + activeTime)

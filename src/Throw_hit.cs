@@ -21,8 +21,8 @@ public class Throw_hit : MonoBehaviour
     {
         if (isThrow == true)
         {
-            // Schedules the return 3 seconds after the throw; isThrow is set again there so the
-            // next reuse throws.
+            // Schedules the return 3 seconds after the throw; isThrow and the trigger are set again
+            // there so the next reuse throws and hits.
             Invoke("Retrun", 3);
 
             // A scale x of 1 means the thrower faces right, so the impulse goes right.
@@ -59,6 +59,7 @@ public class Throw_hit : MonoBehaviour
     private void Retrun()
     {
         isThrow = true;
+        coll.isTrigger = true;
 
         Prefab_Pool.instance.ReturnPool_Javelin(gameObject);
     }

@@ -11,9 +11,11 @@ namespace Cinemachine
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         public void Call(string methodName, params object[] args) => System.Console.WriteLine($"android: {methodName}");
+
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -161,6 +161,14 @@ public class BossTests : GameTest
         Assert.False(Boss.isDead);
         Assert.True(Set("白发镰刀怪", "Dead"));
         Assert.Equal(1, BossAnim.speed);
+
+        // Taken again, it has its health back and fades anew.
+        Prefab_Pool.instance.GetFormPool_Sickle(Boss.transform.position, true);
+        Do("frames 1");
+        alpha = clone.color.a;
+        Do("frames 3");
+        Assert.True(clone.color.a > alpha);
+        Assert.Equal(0.3f, clone.GetComponent<Enemy_Sickle_prefab>().health);
     }
 
     [Fact]

@@ -24,6 +24,7 @@ public class EnemyTests : GameTest
 
         Do("move Bullet(Clone) 40 -1.5", "frames 1");
         Assert.False(bullets[0].activeSelf);
+        Assert.Equal(3, bullets[0].GetComponent<BOOS_bullet>().time);
         Assert.True(bullets[1].activeSelf);
     }
 
@@ -75,6 +76,7 @@ public class EnemyTests : GameTest
         Do("frames 1");
         Assert.False(Scene.Get("Javelin").activeSelf);
         Assert.True(Get<Throw_hit>("Javelin").isThrow);
+        Assert.True(Get<Collider2D>("Javelin").isTrigger);
     }
 
     [Fact]

@@ -92,6 +92,9 @@ public class PlayerTests : GameTest
         Do("frames 2", "play Player idle_down", "down Jump", "frames 60");
         Assert.False(Physics2D.GetIgnoreCollision(Get<Collider2D>("Player"), Get<Collider2D>("Platform")));
         Assert.False(Get<PlayerClimb>("Player").isFallPlatform);
+        // Nor does that press drop the player on a platform landed on after it.
+        Do("up Jump", "play Player idle", "touch Player Platform", "frames 1");
+        Assert.False(Get<PlayerClimb>("Player").isFallPlatform);
     }
 
     [Fact]
