@@ -14,9 +14,9 @@ public class BOOS_player_shoot : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        RotateToMouse();
+        RotateToPlayer();
     }
-    private void RotateToMouse()
+    private void RotateToPlayer()
     {
         #region 旋转
         if (Player != null)

@@ -17,7 +17,7 @@ public class Clound : MonoBehaviour,IDamageable
     public float AcceleraTime;
     public float DcceleraTime;
     public float Movespeed;
-    private float fixe;
+    private float fixedDeltaTime;
     public float VElocityX;
     [Header("人物组件加载")]
     public Animator anim;
@@ -58,7 +58,7 @@ public class Clound : MonoBehaviour,IDamageable
     {
         rb = GetComponent<Rigidbody2D>();
         anim = GetComponent<Animator>();
-        fixe = Time.fixedDeltaTime;
+        fixedDeltaTime = Time.fixedDeltaTime;
         JumpCount = 0;
     }
     /// <summary>
@@ -136,12 +136,12 @@ public class Clound : MonoBehaviour,IDamageable
             anim.SetBool("iswalk", true);
             // The target speed scales with the fixed step. Movespeed 4 with a step of 0.02 gives 4
             // * 0.02 * 60 = 4.8.
-            this.rb.velocity = new Vector2(Mathf.SmoothDamp(this.rb.velocity.x, Movespeed * fixe * 60f, ref VElocityX, AcceleraTime), this.rb.velocity.y);
+            this.rb.velocity = new Vector2(Mathf.SmoothDamp(this.rb.velocity.x, Movespeed * fixedDeltaTime * 60f, ref VElocityX, AcceleraTime), this.rb.velocity.y);
         }
         else if (RL.x < 0f)
         {
             anim.SetBool("iswalk", true);
-            this.rb.velocity = new Vector2(Mathf.SmoothDamp(this.rb.velocity.x, Movespeed * fixe * 60f * -1f, ref VElocityX, AcceleraTime), this.rb.velocity.y);
+            this.rb.velocity = new Vector2(Mathf.SmoothDamp(this.rb.velocity.x, Movespeed * fixedDeltaTime * 60f * -1f, ref VElocityX, AcceleraTime), this.rb.velocity.y);
         }
         else if (RL.x == 0f)
         {

@@ -15,7 +15,7 @@ public class Double_Cast : MonoBehaviour
     {
         // The target is 20 world units to the left of the spawn point.
         Pos = new Vector3(transform.position.x - 20f, transform.position.y, transform.position.z);
-        StartCoroutine(MoveToPositi(Pos));
+        StartCoroutine(MoveToPosition(Pos));
         // The boss is found by exact object name, and Find returns null if no object has that
         // name.
         Enemy_Sickle = GameObject.Find("白发镰刀怪");
@@ -43,27 +43,27 @@ public class Double_Cast : MonoBehaviour
         {
             if (col.gameObject.CompareTag("Player"))
             {
-                StopCoroutine("MoveToPositi");
+                StopCoroutine("MoveToPosition");
                 col.GetComponent<IDamageable>().GetHit(0.1f);
                 Destroy(this.gameObject);
             }
             else
             {
-                StopCoroutine("MoveToPositi");
+                StopCoroutine("MoveToPosition");
                 Destroy(this.gameObject);
             }
         }
     }
 
 
-    private IEnumerator MoveToPositi(Vector3 target)
+    private IEnumerator MoveToPosition(Vector3 target)
     {
         while (transform.position != target)
         {
             transform.position = Vector3.MoveTowards(transform.position, target, Speed * Time.deltaTime);
             yield return 0;
         }
-        StopCoroutine("MoveToPositi");
+        StopCoroutine("MoveToPosition");
     }
     private void OnDrawGizmos()
     {

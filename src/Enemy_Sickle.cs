@@ -378,9 +378,9 @@ public class Enemy_Sickle : MonoBehaviour, IDamageable
         }
 
 
-        Animator animaiton = SkillVFX_Prefab.gameObject.GetComponent<Animator>();
+        Animator skillAnimator = SkillVFX_Prefab.gameObject.GetComponent<Animator>();
         // Holds until the effect animation is about 78% through.
-        while (animaiton.GetCurrentAnimatorStateInfo(0).normalizedTime <= 0.78f)
+        while (skillAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime <= 0.78f)
         {
             yield return 0;
         }

@@ -22,13 +22,13 @@ public class PlayerClimb : MonoBehaviour
     public float WallCheckX;
     public bool isFallPlatform;
     private Rigidbody2D rb;
-    private float startingGray;
+    private float startingGravity;
     public LayerMask ground;
     void Start()
     {
         rb = GetComponent<Rigidbody2D>();
         // Original gravity is saved so ChangePos can restore it after the climb zeroes it.
-        startingGray = rb.gravityScale;
+        startingGravity = rb.gravityScale;
     }
 
     private void FixedUpdate()
@@ -72,7 +72,7 @@ public class PlayerClimb : MonoBehaviour
     public void ChangePos()
     {
         transform.position = new Vector2(transform.position.x + MoveX * transform.right.x, transform.position.y + MoveY);//修改人物传送坐标
-        rb.gravityScale = startingGray;                                                                     //修改人物重力
+        rb.gravityScale = startingGravity;                                                                  //修改人物重力
         PlayerController.instance.isClimb = false;                                                                      //人物取消攀爬状态
        
     }

@@ -21,7 +21,7 @@ public class PlayerController : MonoBehaviour,IDamageable, IPlayerTreaTment
     public float AcceleraTime;
     public float DcceleraTime;
     public float Movespeed;
-    private float fixe;
+    private float fixedDeltaTime;
     public int facingDirction = 1;
     private bool isFacingRight = true;
     public float VElocityX;
@@ -106,9 +106,9 @@ public class PlayerController : MonoBehaviour,IDamageable, IPlayerTreaTment
         HurtLight = VignetteLight.profile.components[1] as Vignette;
         rb = GetComponent<Rigidbody2D>();
         anim = GetComponent<Animator>();
-        // Caches the fixed timestep so Movespeed * fixe * 60 equals Movespeed when physics runs at
-        // 60 Hz; at the default 50 Hz it is 0.833 times Movespeed.
-        fixe = Time.fixedDeltaTime;
+        // Caches the fixed timestep so Movespeed * fixedDeltaTime * 60 equals Movespeed when physics
+        // runs at 60 Hz; at the default 50 Hz it is 1.2 times Movespeed.
+        fixedDeltaTime = Time.fixedDeltaTime;
         JumpCount = 0;
     }
 
@@ -160,12 +160,12 @@ public class PlayerController : MonoBehaviour,IDamageable, IPlayerTreaTment
             anim.SetBool("iswalk", true);
             // SmoothDamp carries its state in VElocityX, which is shared by all three branches and
             // by Dead.
-            rb.velocity = new Vector2(Mathf.SmoothDamp(rb.velocity.x, Movespeed * fixe * 60, ref VElocityX, AcceleraTime), rb.velocity.y);
+            rb.velocity = new Vector2(Mathf.SmoothDamp(rb.velocity.x, Movespeed * fixedDeltaTime * 60, ref VElocityX, AcceleraTime), rb.velocity.y);
         }
         else if (RL.x < 0)
         {
             anim.SetBool("iswalk", true);
-            rb.velocity = new Vector2(Mathf.SmoothDamp(rb.velocity.x, Movespeed * fixe * 60 * -1f, ref VElocityX, AcceleraTime), rb.velocity.y);
+            rb.velocity = new Vector2(Mathf.SmoothDamp(rb.velocity.x, Movespeed * fixedDeltaTime * 60 * -1f, ref VElocityX, AcceleraTime), rb.velocity.y);
         }
         else if (RL.x == 0)
         {
