@@ -334,7 +334,7 @@ public class Enemy_Sickle : MonoBehaviour, IDamageable
 
     private IEnumerator Flash_Shadow()
     {
-        Vector3 Pos = Player.transform.position;
+        Vector3 Pos = Player.position;
 
         // Spawns a fading clone every 0.03 s until the dash in Attack_Flash reaches its end point.
         while (transform.position.x != Pos.x + FlashX)
@@ -378,7 +378,7 @@ public class Enemy_Sickle : MonoBehaviour, IDamageable
         }
 
 
-        Animator skillAnimator = SkillVFX_Prefab.gameObject.GetComponent<Animator>();
+        Animator skillAnimator = SkillVFX_Prefab.GetComponent<Animator>();
         // Holds until the effect animation is about 78% through.
         while (skillAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime <= 0.78f)
         {
@@ -389,8 +389,8 @@ public class Enemy_Sickle : MonoBehaviour, IDamageable
 
         // The target is read once, so the dash goes to where the player stood, not where they move
         // next.
-        Vector3 Pos = Player.transform.position;
-        if (Player.transform.position.x > transform.position.x)
+        Vector3 Pos = Player.position;
+        if (Player.position.x > transform.position.x)
         {
             // The dash stops 0.75 units short on the near side of the player.
             FlashX = -0.75f;

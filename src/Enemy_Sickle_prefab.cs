@@ -45,7 +45,7 @@ public class Enemy_Sickle_prefab : MonoBehaviour, IDamageable
         alpha = alphaSet;
         timeActivated = Time.time;
         transform.rotation = Sickle.transform.rotation;
-        anim = Sickle.gameObject.GetComponent<Animator>();
+        anim = Sickle.GetComponent<Animator>();
         
     }
 

@@ -9,7 +9,7 @@ public class HitFX_Prefab : MonoBehaviour
     public void Destroythis()
     {
         //按名称将特效返回池
-        switch (transform.gameObject.transform.name)
+        switch (name)
         {
             case "RiotFX1(Clone)":
                 Prefab_Pool.instance.ReturnPool_Riot1VFX(this.gameObject);

@@ -71,7 +71,6 @@ namespace UnityEngine
         internal static GameObject Blank() => new GameObject();
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
 
         public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
