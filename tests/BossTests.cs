@@ -67,7 +67,7 @@ public class BossTests : GameTest
         Transform cast = Scene.Get("DoubleCast(Clone)").transform;
         float start = cast.position.x;
         Do("frames 10");
-        Assert.Equal(start - 10 * 4 * 0.02f, cast.position.x, 3);
+        Assert.Equal(start - 10 * 4 * Engine.FrameTime, cast.position.x, 3);
         Do("frames 100");
         Assert.Equal(0, Count("DoubleCast(Clone)"));
         Assert.Equal(1 - 0.1f * 0.65f, Player.health, 5);
@@ -84,7 +84,7 @@ public class BossTests : GameTest
         Transform cast = Scene.Get("DoubleCast(Clone)").transform;
         float start = cast.position.x;
         Do("frames 10");
-        Assert.Equal(start + 10 * 4 * 0.02f, cast.position.x, 3);
+        Assert.Equal(start + 10 * 4 * Engine.FrameTime, cast.position.x, 3);
     }
 
     [Fact]

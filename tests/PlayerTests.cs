@@ -154,7 +154,7 @@ public class PlayerTests : GameTest
         Do("play Player hurt", "frames 15");
         Assert.Equal(0.437f, Player.HurtLight.intensity.value);
         Do("play Player idle", "frames 10");
-        Assert.Equal(0.437f - 10 * 0.25f * 0.02f, Player.HurtLight.intensity.value, 4);
+        Assert.Equal(0.437f - 10 * 0.25f * Engine.FrameTime, Player.HurtLight.intensity.value, 4);
     }
 
     [Fact]
