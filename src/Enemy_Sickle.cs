@@ -205,8 +205,7 @@ public class Enemy_Sickle : MonoBehaviour, IDamageable
                 // Freezing the animator holds the pose until Flashing restores speed 3 seconds
                 // later.
                 anim.speed = 0;
-                Vector2 pos = new Vector2(-19.33f, -0.98f);
-                Prefab_Pool.instance.GetFormPool_Sickle(pos, true);
+                Prefab_Pool.instance.GetFormPool_Sickle(new Vector2(-19.33f, -0.98f), true);
                 Invoke("Flashing", 3);
                 isSkilling = false;
             }
